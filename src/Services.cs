@@ -51,8 +51,7 @@ namespace SOSTools
         /// </summary>
         public static void FW11_GDI_BugFix()
         {
-            uint fp = _controlfp(0x8001F, 0x00000010);
-            return;
+            _controlfp(0x8001F, 0x00000010);
         }
 
         /// <summary>
